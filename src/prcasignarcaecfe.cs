@@ -417,7 +417,7 @@ namespace GeneXus.Programs
       {
          cursorDefinitions();
          return new Cursor[] {
-          new UpdateCursor(def[0])
+          new ForEachCursor(def[0])
          ,new UpdateCursor(def[1])
        };
      }
@@ -510,7 +510,7 @@ namespace GeneXus.Programs
 
      /// <summary>
      /// The parms array holds eleven null-flag/value pairs (entries 0..21) followed by the key at
-     /// 22..24. Only those keys are bound here, to update parameters 12..14.
+     /// 22..24. Each pair binds NULL when its flag is set, and the key binds parameters 12..14.
      /// </summary>
      public void setParameters( int cursor ,
                                 IFieldSetter stmt ,
@@ -518,9 +518,25 @@ namespace GeneXus.Programs
      {
            switch ( cursor )
            {
+                 case 0 :
+                    stmt.SetParameter(1, (long)parms[0]);
+                    stmt.SetParameterDatetime(2, (DateTime)parms[1]);
+                    stmt.SetParameter(3, (long)parms[2]);
+                    return;
                  case 1 :
+                    if ( (bool)parms[0] ) { stmt.SetParameterNull(1); } else { stmt.SetParameter(1, (string)parms[1]); }
+                    if ( (bool)parms[2] ) { stmt.SetParameterNull(2); } else { stmt.SetParameter(2, (int)parms[3]); }
+                    if ( (bool)parms[4] ) { stmt.SetParameterNull(3); } else { stmt.SetParameter(3, (string)parms[5]); }
+                    if ( (bool)parms[6] ) { stmt.SetParameterNull(4); } else { stmt.SetParameter(4, (string)parms[7]); }
+                    if ( (bool)parms[8] ) { stmt.SetParameterNull(5); } else { stmt.SetParameter(5, (int)parms[9]); }
+                    if ( (bool)parms[10] ) { stmt.SetParameterNull(6); } else { stmt.SetParameter(6, (int)parms[11]); }
+                    if ( (bool)parms[12] ) { stmt.SetParameterNull(7); } else { stmt.SetParameter(7, (long)parms[13]); }
+                    if ( (bool)parms[14] ) { stmt.SetParameterNull(8); } else { stmt.SetParameterDatetime(8, (DateTime)parms[15]); }
+                    if ( (bool)parms[16] ) { stmt.SetParameterNull(9); } else { stmt.SetParameterDatetime(9, (DateTime)parms[17]); }
+                    if ( (bool)parms[18] ) { stmt.SetParameterNull(10); } else { stmt.SetParameterDatetime(10, (DateTime)parms[19]); }
+                    if ( (bool)parms[20] ) { stmt.SetParameterNull(11); } else { stmt.SetParameterDatetime(11, (DateTime)parms[21]); }
+                    stmt.SetParameter(12, (long)parms[22]);
                     // parms[23] is A2FEFechaAlta, bound as a datetime against a Date parameter.
-                    stmt.SetParameterDatetime(12, (DateTime)parms[22]);
                     stmt.SetParameterDatetime(13, (DateTime)parms[23]);
                     stmt.SetParameter(14, (long)parms[24]);
                     return;
