@@ -1,7 +1,6 @@
 // Stand-in for the runtime of the generated programs in src/: the settings file, the context and
 // the base class of the procedures. Written from the callers in src/ alone.
 using GeneXus.Application;
-using GeneXus.Configuration;
 using GeneXus.Data;
 using GeneXus.Data.ADO;
 using GeneXus.Utils;

@@ -23,14 +23,16 @@ public sealed class TestDatabase : IDisposable
     {
         using var connection = new SqliteConnection("Data Source=" + DatabaseFile);
         connection.Open();
-        new SqliteCommand(sql, connection).ExecuteNonQuery();
+        using var command = new SqliteCommand(sql, connection);
+        command.ExecuteNonQuery();
     }
 
     public object[] Row(string sql)
     {
         using var connection = new SqliteConnection("Data Source=" + DatabaseFile);
         connection.Open();
-        using var reader = new SqliteCommand(sql, connection).ExecuteReader();
+        using var command = new SqliteCommand(sql, connection);
+        using var reader = command.ExecuteReader();
         Assert.True(reader.Read());
         var row = new object[reader.FieldCount];
         reader.GetValues(row);
