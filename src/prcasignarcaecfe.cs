@@ -149,10 +149,8 @@ namespace GeneXus.Programs
                      GXt_boolean2 = AV10CAEOK;
                      GXt_dtime3 = DateTimeUtil.ResetTime( AV13fechaActual ) ;
                      GXt_int4 = AV23CAESCAEEspecial;
-                     // The seeded value is discarded because the parameter is out. GXt_int5 is a
-                     // short, so the document number returned is limited to 32767 before it widens
-                     // into the int AV9FEIDDocNro.
-                     GXt_int5 = (short)(AV9FEIDDocNro);
+                     // The seeded value is discarded because the parameter is out.
+                     GXt_int5 = AV9FEIDDocNro;
                      new prcdamecae(context ).execute(  A1EmpresaId,  A4FEIDDocTipoCFE,  0,  GXt_dtime3,  A21FEEMICdgDGISucur,  A542FEFacturaEstacionTrabajo, out  AV22CAEFA, out  AV8CAEFVD, out  AV19CAEDNro, out  AV20CAEHNro, out  AV21CAENA, out  AV18FEIDDocSerie, out  GXt_int4, ref  AV24CAESCausalCAEEsp, out  GXt_int5, out  GXt_boolean2) ;
                      // Convert.ToInt16 throws OverflowException if prcdamecae returns a value
                      // outside -32768..32767 in this int, so the special-code flag must stay
@@ -160,59 +158,54 @@ namespace GeneXus.Programs
                      AV23CAESCAEEspecial = Convert.ToInt16(GXt_int4);
                      AV9FEIDDocNro = GXt_int5;
                      AV10CAEOK = GXt_boolean2;
+                     A5FEIDDocSerie = AV18FEIDDocSerie;
+                     n5FEIDDocSerie = false;
+                     A6FEIDDocNro = AV9FEIDDocNro;
+                     n6FEIDDocNro = false;
+                     // AV10CAEOK is what prcdamecae returned: false when no range serves the invoice.
+                     if ( AV10CAEOK )
+                     {
+                        A154FEError = "";
+                        n154FEError = false;
+                        // Setting the null flag after the value means the update stores NULL in FEError,
+                        // not an empty string.
+                        n154FEError = true;
+                        A105FECAEDnro = AV19CAEDNro;
+                        n105FECAEDnro = false;
+                        A106FECAEHnro = AV20CAEHNro;
+                        n106FECAEHnro = false;
+                        A107FECAENA = AV21CAENA;
+                        n107FECAENA = false;
+                        A108FECAEFA = AV22CAEFA;
+                        n108FECAEFA = false;
+                        A109FECAEFVD = AV8CAEFVD;
+                        n109FECAEFVD = false;
+                     }
+                     else
+                     {
+                        // FEError is NVarChar(240); a longer message would not fit the column.
+                        A154FEError = "No existe CAE disponible";
+                        n154FEError = false;
+                        A102FECabTmstFirma = DateTime.MinValue;
+                        n102FECabTmstFirma = false;
+                        // The timestamp is written as NULL, not as DateTime.MinValue, because the final
+                        // null flag is true.
+                        n102FECabTmstFirma = true;
+                        // "ER" fits the NChar(2) status column.
+                        A103FECabEstadoFactura = "ER";
+                        n103FECabEstadoFactura = false;
+                        A104FECabFechaResumen = DateTime.MinValue;
+                        n104FECabFechaResumen = false;
+                        // The summary date is likewise cleared to NULL.
+                        n104FECabFechaResumen = true;
+                     }
                   }
-                  // This runs whether or not prcdamecae was called. Without the call, the series
-                  // and number come from AV18FEIDDocSerie and AV9FEIDDocNro as they stood before
-                  // (empty and 0 on a fresh instance).
-                  A5FEIDDocSerie = AV18FEIDDocSerie;
-                  n5FEIDDocSerie = false;
-                  A6FEIDDocNro = AV9FEIDDocNro;
-                  n6FEIDDocNro = false;
-               }
-               // AV10CAEOK is set only by the prcdamecae call. When that call is skipped (type 200
-               // or above, or series and number already present), it keeps its earlier value,
-               // which is false on a fresh instance, and the row takes the error branch.
-               if ( AV10CAEOK )
-               {
-                  A154FEError = "";
-                  n154FEError = false;
-                  // Setting the null flag after the value means the update stores NULL in FEError,
-                  // not an empty string.
-                  n154FEError = true;
-                  A105FECAEDnro = AV19CAEDNro;
-                  n105FECAEDnro = false;
-                  A106FECAEHnro = AV20CAEHNro;
-                  n106FECAEHnro = false;
-                  A107FECAENA = AV21CAENA;
-                  n107FECAENA = false;
-                  A108FECAEFA = AV22CAEFA;
-                  n108FECAEFA = false;
-                  A109FECAEFVD = AV8CAEFVD;
-                  n109FECAEFVD = false;
-               }
-               else
-               {
-                  // FEError is NVarChar(240); a longer message would not fit the column.
-                  A154FEError = "No existe CAE disponible";
-                  n154FEError = false;
-                  A102FECabTmstFirma = DateTime.MinValue;
-                  n102FECabTmstFirma = false;
-                  // The timestamp is written as NULL, not as DateTime.MinValue, because the final
-                  // null flag is true.
-                  n102FECabTmstFirma = true;
-                  // "ER" fits the NChar(2) status column.
-                  A103FECabEstadoFactura = "ER";
-                  n103FECabEstadoFactura = false;
-                  A104FECabFechaResumen = DateTime.MinValue;
-                  n104FECabFechaResumen = false;
-                  // The summary date is likewise cleared to NULL.
-                  n104FECabFechaResumen = true;
                }
             }
             /* Using cursor P00A53 */
             pr_default.execute(1, new Object[] {n103FECabEstadoFactura, A103FECabEstadoFactura, n6FEIDDocNro, A6FEIDDocNro, n5FEIDDocSerie, A5FEIDDocSerie, n154FEError, A154FEError, n105FECAEDnro, A105FECAEDnro, n106FECAEHnro, A106FECAEHnro, n107FECAENA, A107FECAENA, n108FECAEFA, A108FECAEFA, n109FECAEFVD, A109FECAEFVD, n102FECabTmstFirma, A102FECabTmstFirma, n104FECabFechaResumen, A104FECabFechaResumen, A1EmpresaId, A2FEFechaAlta, A3FECabId});
             // The update above writes all eleven fields from the A/n pairs on every path. When the
-            // setting is off, that rewrites the values just read.
+            // setting is off or no code is requested, that rewrites the values just read.
             pr_default.close(1);
             // This marks cached FEFactura queries as stale, so later reads see the assigned code
             // or error.
@@ -323,7 +316,7 @@ namespace GeneXus.Programs
       private short A21FEEMICdgDGISucur ;
       private short AV23CAESCAEEspecial ;
       private short AV24CAESCausalCAEEsp ;
-      private short GXt_int5 ;
+      private int GXt_int5 ;
       private int A6FEIDDocNro ;
       private int A105FECAEDnro ;
       private int A106FECAEHnro ;

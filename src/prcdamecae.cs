@@ -35,7 +35,7 @@ namespace GeneXus.Programs
                            out string aP11_CAESerie ,
                            out int aP12_CAESCAEEspecial ,
                            ref short aP13_CAESCausalCAEEsp ,
-                           out short aP14_CAENro ,
+                           out int aP14_CAENro ,
                            out bool aP15_CAEOK )
       {
          this.AV8EmpresaId = aP0_EmpresaId;
@@ -55,7 +55,7 @@ namespace GeneXus.Programs
          aP11_CAESerie=this.AV19CAESerie;
          aP12_CAESCAEEspecial=this.AV20CAESCAEEspecial;
          aP13_CAESCausalCAEEsp=this.AV21CAESCausalCAEEsp;
-         aP14_CAENro=(short)(this.AV22CAENro);
+         aP14_CAENro=this.AV22CAENro;
          aP15_CAEOK=this.AV23CAEOK;
       }
 
