@@ -286,11 +286,11 @@ namespace GeneXus.Programs
          A109FECAEFVD = DateTime.MinValue;
          A102FECabTmstFirma = DateTime.MinValue;
          A104FECabFechaResumen = DateTime.MinValue;
-         AV14FechaHoraActual = (DateTime)(DateTime.MinValue);
+         AV14FechaHoraActual = DateTime.MinValue;
          AV13fechaActual = DateTime.MinValue;
          AV17USARCAEEXTERNO = "";
          GXt_char1 = "";
-         GXt_dtime3 = (DateTime)(DateTime.MinValue);
+         GXt_dtime3 = DateTime.MinValue;
          AV22CAEFA = DateTime.MinValue;
          AV8CAEFVD = DateTime.MinValue;
          AV18FEIDDocSerie = "";
