@@ -130,7 +130,6 @@ namespace GeneXus.Programs
             n104FECabFechaResumen = P00A52_n104FECabFechaResumen[0];
             AV14FechaHoraActual = DateTimeUtil.ServerNow( context, "DEFAULT");
             AV13fechaActual = context.localUtil.YMDToD( DateTimeUtil.Year( AV14FechaHoraActual), DateTimeUtil.Month( AV14FechaHoraActual), DateTimeUtil.Day( AV14FechaHoraActual));
-            GXt_char1 = AV17USARCAEEXTERNO;
             // The setting is read fresh on each run, so a change takes effect without a restart.
             new prcgetparm(context ).execute( "USARCAEEXTERNO", out  GXt_char1) ;
             AV17USARCAEEXTERNO = StringUtil.Trim( GXt_char1);
@@ -146,18 +145,11 @@ namespace GeneXus.Programs
                   // neither a series nor a number.
                   if ( String.IsNullOrEmpty(StringUtil.RTrim( A5FEIDDocSerie)) && ( A6FEIDDocNro == 0 ) )
                   {
-                     GXt_boolean2 = AV10CAEOK;
-                     GXt_dtime3 = DateTimeUtil.ResetTime( AV13fechaActual ) ;
-                     GXt_int4 = AV23CAESCAEEspecial;
-                     // The seeded value is discarded because the parameter is out.
-                     GXt_int5 = AV9FEIDDocNro;
-                     new prcdamecae(context ).execute(  A1EmpresaId,  A4FEIDDocTipoCFE,  0,  GXt_dtime3,  A21FEEMICdgDGISucur,  A542FEFacturaEstacionTrabajo, out  AV22CAEFA, out  AV8CAEFVD, out  AV19CAEDNro, out  AV20CAEHNro, out  AV21CAENA, out  AV18FEIDDocSerie, out  GXt_int4, ref  AV24CAESCausalCAEEsp, out  GXt_int5, out  GXt_boolean2) ;
+                     new prcdamecae(context ).execute(  A1EmpresaId,  A4FEIDDocTipoCFE,  0,  DateTimeUtil.ResetTime( AV13fechaActual ),  A21FEEMICdgDGISucur,  A542FEFacturaEstacionTrabajo, out  AV22CAEFA, out  AV8CAEFVD, out  AV19CAEDNro, out  AV20CAEHNro, out  AV21CAENA, out  AV18FEIDDocSerie, out  GXt_int4, ref  AV24CAESCausalCAEEsp, out  AV9FEIDDocNro, out  AV10CAEOK) ;
                      // Convert.ToInt16 throws OverflowException if prcdamecae returns a value
                      // outside -32768..32767 in this int, so the special-code flag must stay
                      // within short range.
                      AV23CAESCAEEspecial = Convert.ToInt16(GXt_int4);
-                     AV9FEIDDocNro = GXt_int5;
-                     AV10CAEOK = GXt_boolean2;
                      A5FEIDDocSerie = AV18FEIDDocSerie;
                      n5FEIDDocSerie = false;
                      A6FEIDDocNro = AV9FEIDDocNro;
@@ -290,7 +282,6 @@ namespace GeneXus.Programs
          AV13fechaActual = DateTime.MinValue;
          AV17USARCAEEXTERNO = "";
          GXt_char1 = "";
-         GXt_dtime3 = DateTime.MinValue;
          AV22CAEFA = DateTime.MinValue;
          AV8CAEFVD = DateTime.MinValue;
          AV18FEIDDocSerie = "";
@@ -316,7 +307,6 @@ namespace GeneXus.Programs
       private short A21FEEMICdgDGISucur ;
       private short AV23CAESCAEEspecial ;
       private short AV24CAESCausalCAEEsp ;
-      private int GXt_int5 ;
       private int A6FEIDDocNro ;
       private int A105FECAEDnro ;
       private int A106FECAEHnro ;
@@ -335,7 +325,6 @@ namespace GeneXus.Programs
       private string GXt_char1 ;
       private DateTime A102FECabTmstFirma ;
       private DateTime AV14FechaHoraActual ;
-      private DateTime GXt_dtime3 ;
       private DateTime AV15FEFechaAlta ;
       private DateTime A2FEFechaAlta ;
       private DateTime A108FECAEFA ;
@@ -360,7 +349,6 @@ namespace GeneXus.Programs
       private bool n102FECabTmstFirma ;
       private bool n104FECabFechaResumen ;
       private bool AV10CAEOK ;
-      private bool GXt_boolean2 ;
       private string A5FEIDDocSerie ;
       private string A542FEFacturaEstacionTrabajo ;
       private string A154FEError ;
