@@ -204,7 +204,7 @@ namespace GeneXus.Programs
             dsDefault.SmartCacheProvider.SetUpdated("FEFactura");
             // The loop body runs at most once. If no row matches, nothing is updated, but cleanup
             // still commits.
-            if (true) break;
+            break;
             /* Exiting from a For First loop. */
          }
          pr_default.close(0);
